@@ -55,7 +55,7 @@ namespace EncryptDecrypt
             using (MemoryStream ms = new MemoryStream(encryptData))
             using (CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Read))
             {
-                resultLength = cs.Read(temp, 0, encryptData.Length);
+                resultLength = cs.ReadAtLeast(temp, encryptData.Length, false);
                 cs.Close();
 
             }
