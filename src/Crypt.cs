@@ -30,7 +30,7 @@ namespace EncryptDecrypt
             byte[] Key = Encoding.ASCII.GetBytes("KEY_HERE");
             byte[] IV = Encoding.ASCII.GetBytes("IV__HERE");
             //Convert string to array of bytes 
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(strSourceData);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(strSourceData);
             //Create memory stream
             MemoryStream objMemoryStream = new MemoryStream();
             //Create crypto service provider
@@ -61,11 +61,12 @@ namespace EncryptDecrypt
             //Create memory stream
             MemoryStream objMemoryStream = new MemoryStream(buffer, 0, buffer.Length);
             //Create crypto service provider
-            DESCryptoServiceProvider objDESCryptoServ = new DESCryptoServiceProvider();
+            using DESCryptoServiceProvider objDESCryptoServ = new DESCryptoServiceProvider();
+            using ICryptoTransform objDecryptor = objDESCryptoServ.CreateDecryptor(Key, IV);
             //Create CryptoStrem object
-            CryptoStream objCryptoStream = new CryptoStream(objMemoryStream, objDESCryptoServ.CreateDecryptor(Key, IV), CryptoStreamMode.Read);
+            using CryptoStream objCryptoStream = new CryptoStream(objMemoryStream, objDecryptor, CryptoStreamMode.Read);
             //Create stream reader
-            StreamReader objStreamReader = new StreamReader(objCryptoStream);
+            using StreamReader objStreamReader = new StreamReader(objCryptoStream);
             return objStreamReader.ReadToEnd();
         }
     }

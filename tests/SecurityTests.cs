@@ -25,9 +25,12 @@ namespace EncryptDecrypt.Tests
         public void DesDecryptGivesEncryptedTextBack()
         {
             var crypt = new Crypt();
-            var cipher = crypt.Encrypt(Long);
-            Assert.NotEqual(Long, cipher);
-            Assert.Equal(Long, crypt.Decrypt(cipher));
+            foreach (var text in new[] { Long, "Grüße, café" })
+            {
+                var cipher = crypt.Encrypt(text);
+                Assert.NotEqual(text, cipher);
+                Assert.Equal(text, crypt.Decrypt(cipher));
+            }
         }
 
         [Fact]
